@@ -139,7 +139,7 @@ public class CreateShips : MonoBehaviour {
 			AIStruct selected = AIToSpawnCycle[AIToSpawnCycle.Count - 1];
 			AIToSpawnCycle.RemoveAt (AIToSpawnCycle.Count - 1);
 			currentSessionsName.Add (selected.AIName);
-			ActivateShip(ref selected);
+			ActivateShip(ref AI[Array.FindIndex(AI, ai => ai.AIName == selected.AIName)]);
 		}
 		StartCoroutine(WaitSomeTimeToSpawn());
 	}

@@ -143,6 +143,7 @@ public class Main : MonoBehaviour {
 			// Indices above 2 are clamped for the battle scene (ship 4 plays as type 2). Analytics
 			// still records the unclamped index.
 			Globals.PlayerShipType = selectedShip > 2 ? 2 : selectedShip;
+			Globals.PlayerName = uiElements.inputField.text;
 			Debug.Log ("BATTLE " + Globals.PlayerShipType);
 			Dictionary<string, string> gaData = new Dictionary<string, string>();
 			gaData.Add ("ship_type", selectedShip.ToString());

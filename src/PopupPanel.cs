@@ -1,6 +1,4 @@
 using Assets.Scripts.Framework.Services;
-using Assets.Scripts.Framework.Services.I18nService;
-using BriteTra.Framework.Localization;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -79,7 +79,7 @@ public class ShipMainController : MonoBehaviour {
         AnimationController.Die(CallAIDestroyedCallback);
     }
 
-    private void CallAIDestroyedCallback() {
+    protected virtual void CallAIDestroyedCallback() {
         if (OnPlayerDestroyed != null) {
             OnPlayerDestroyed();
         }

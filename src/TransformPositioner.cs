@@ -21,8 +21,7 @@ public class TransformPositioner : MonoBehaviour {
 	}
 
 	public void SetShadowPercentage(float percentage) {
-		// Scales the current offset, so calls compound: 0.5 twice leaves a quarter until the next
-		// enable.
-		localOffset *= percentage;
+		// Scales the inspector offset, so calls do not compound: 0.5 always gives half of PosOffset.
+		localOffset = PosOffset * percentage;
 	}
 }

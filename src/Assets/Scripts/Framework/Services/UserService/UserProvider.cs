@@ -1,5 +1,5 @@
 using System;
-using BriteTra.Framework.Logger;
+using Assets.Scripts.Framework.Util;
 using UnityEngine;
 
 namespace Assets.Scripts.Framework.Services.UserService

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Framework.Services
+{
+    public interface User
+    {
+        string GetUserID();
+        string GetIDFA();
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the engine's UnityEngine.Events (not the real library), written from the scripts' calls.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events {
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public class UnityEvent {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+
+        // Runs over a copy, so a listener may add or remove listeners meanwhile.
+        public void Invoke() {
+            foreach (UnityAction call in listeners.ToArray()) call();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+        public void RemoveAllListeners() => listeners.Clear();
+
+        public void Invoke(T0 arg0) {
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the engine's Rect (not the real library), written from the scripts' calls.
+namespace UnityEngine {
+    public struct Rect {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height) {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+    }
+}
