@@ -219,6 +219,7 @@ public static class Scenes {
 		Set (constrains, "CameraTransform", rig.transform);
 		Set (constrains, "SceneCamera", camera);
 		GameObject cameraTrigger = Go ("CameraTrigger", camGo.transform);
+		cameraTrigger.layer = 2;
 		CircleCollider2D triggerCircle = cameraTrigger.AddComponent<CircleCollider2D> ();
 		triggerCircle.isTrigger = true;
 		triggerCircle.radius = 12;
@@ -229,7 +230,7 @@ public static class Scenes {
 		Transform pools = Go ("ObjectFactory").transform;
 		List<PoolType> poolTypes = new List<PoolType> {
 			Pool (pools, "CannonPool", CannonBall (), 60),
-			Pool (pools, "SmokePool", Effect ("Smoke", 1f), 30),
+			Pool (pools, "SmokePool", Effect ("Smoke", 1f), 60),
 			Pool (pools, "AttackFirePool", Effect ("AttackFire", 0.3f), 30),
 			Pool (pools, "DamagePool", Effect ("Damage", 0.6f), 20),
 			Pool (pools, "RipplePool", Effect ("Ripple", 1f, typeof (RandomRotation)), 30),
@@ -238,7 +239,7 @@ public static class Scenes {
 			Pool (pools, "Coin Explosion", Effect ("CoinExplosion", 1f, typeof (Rotate)), 5),
 			Pool (pools, "CoinGain", CoinAnim ("CoinGain"), 10),
 			Pool (pools, "CoinAnim", CoinAnim ("CoinAnim"), 10),
-			Pool (pools, "Audio", Effect ("AudioSource", 1.5f, typeof (AudioSource)), 40),
+			Pool (pools, "Audio", Effect ("AudioSource", 1f, typeof (AudioSource)), 120),
 			Pool (pools, "AllyUIBar", ally, 3),
 			Pool (pools, "EnemyUIBar", enemy, 25),
 			Pool (pools, "Coin", Pickup ("Coin", "Coin", typeof (CoinTriggerCallback)), 25),

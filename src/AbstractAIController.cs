@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base of the AI ships. A trigger circle finds the objects worth tracking, AIMovementControl sets
+/// Base of the AI ships. A look around finds the objects worth tracking, AIMovementControl sets
 /// the goal, and the ship steers to it as the player's input would. It fires only through
 /// AttackTarget.
 /// </summary>
@@ -14,26 +14,14 @@ public abstract class AbstractAIController : ShipMainController {
     protected List<GameObject> inserted = new List<GameObject>();
     protected Vector2 randomChoosePos;
 
-    private CircleCollider2D detectionCircle;
-    // A ship is seen by its hull and by its own detection circle, so each object counts its
-    // overlapping colliders and leaves inserted only when none is left.
-    private Dictionary<GameObject, int> overlaps = new Dictionary<GameObject, int>();
+    private float lookRadius;
 
     /// <summary>
     /// The radius is how far the ship looks for objects whose tag is in tags.
     /// </summary>
     public void InitializeAI(float radius, List<string> tags) {
         TagToCompare = tags;
-        detectionCircle = gameObject.AddComponent<CircleCollider2D>();
-        detectionCircle.isTrigger = true;
-        detectionCircle.radius = radius;
-    }
-
-    /// <summary>
-    /// The ship is pooled and may get another controller, so the circle goes with this one.
-    /// </summary>
-    protected virtual void OnDestroy() {
-        Destroy(detectionCircle);
+        lookRadius = radius;
     }
 
     protected abstract void AIMovementControl();
@@ -50,31 +38,22 @@ public abstract class AbstractAIController : ShipMainController {
     public virtual void HitTag(string tag) {
     }
 
-    protected void OnTriggerEnter2D(Collider2D other) {
-        if (!IsObjectTrackable(other)) {
-            return;
+    /// <summary>
+    /// Each live frame the trackable objects within the radius are looked up; ChooseTarget runs
+    /// when they change.
+    /// </summary>
+    protected override void FrameUpdate() {
+        base.FrameUpdate();
+        List<GameObject> seen = new List<GameObject>();
+        foreach (Collider2D other in Physics2D.OverlapCircleAll(transform.position, lookRadius)) {
+            if (IsObjectTrackable(other) && !seen.Contains(other.gameObject)) {
+                seen.Add(other.gameObject);
+            }
         }
-        int count;
-        overlaps.TryGetValue(other.gameObject, out count);
-        overlaps[other.gameObject] = count + 1;
-        if (!inserted.Contains(other.gameObject)) {
-            inserted.Add(other.gameObject);
+        if (seen.Count != inserted.Count || !seen.TrueForAll(inserted.Contains)) {
+            inserted = seen;
+            ChooseTarget();
         }
-        ChooseTarget();
-    }
-
-    protected void OnTriggerExit2D(Collider2D other) {
-        int count;
-        if (!overlaps.TryGetValue(other.gameObject, out count)) {
-            return;
-        }
-        if (count > 1) {
-            overlaps[other.gameObject] = count - 1;
-        } else {
-            overlaps.Remove(other.gameObject);
-            inserted.Remove(other.gameObject);
-        }
-        ChooseTarget();
     }
 
     /// <summary>

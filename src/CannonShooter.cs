@@ -31,11 +31,11 @@ public class CannonShooter : MonoBehaviour {
     }
 
     /// <summary>
-    /// The reload timer stops growing once it reaches ReloadTime and is reset only when a shot
+    /// The reload timer stops growing once it passes ReloadTime and is reset only when a shot
     /// fires.
     /// </summary>
     private void LateUpdate() {
-        if (currentReloadChecker < ReloadTime) {
+        if (currentReloadChecker <= ReloadTime) {
             currentReloadChecker += Time.deltaTime;
         }
     }

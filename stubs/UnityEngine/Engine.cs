@@ -235,7 +235,10 @@ namespace UnityEngine {
         }
 
         // The message method is looked up once per type (most derived, public or not) and kept as a
-        // compiled delegate; an exception is logged and the loop goes on, as the engine does.
+        // compiled delegate; an exception is logged and the loop goes on, as the engine does (the same
+        // error again in a row is logged once, as the engine's console collapses it).
+        static string lastError;
+
         internal static void Send(MonoBehaviour b, string message, object arg = null) {
             if (b.messages == null && !tables.TryGetValue(b.GetType(), out b.messages))
                 tables[b.GetType()] = b.messages = new Dictionary<string, Action<MonoBehaviour, object>>();
@@ -244,7 +247,7 @@ namespace UnityEngine {
             try {
                 call(b, arg);
             } catch (Exception e) {
-                Debug.LogError(e);
+                if (e.ToString() != lastError) Debug.LogError(lastError = e.ToString());
             }
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the engine's 2D physics (not the real library), written from the scripts that call
 // it: circles around their transform's position and polygons (tested exactly against circles, by
-// their bounding circle against each other); queries ignore triggers, and each step sends trigger
-// enter/exit for the pairs with a trigger.
+// their bounding circle against each other); queries hit triggers and, with no mask, skip layer 2
+// (Ignore Raycast), as the engine's defaults do; each step sends trigger enter/exit for the pairs with
+// a trigger.
 using System;
 using System.Collections.Generic;
 
@@ -71,16 +72,19 @@ namespace UnityEngine {
     public static class Physics2D {
         internal static HashSet<(Collider2D, Collider2D)> pairs = new HashSet<(Collider2D, Collider2D)>();
 
-        public static Collider2D OverlapCircle(Vector2 point, float radius) => OverlapCircle(point, radius, -1);
+        const int DefaultRaycastLayers = ~(1 << 2);
 
-        // The first live, non-trigger collider on a layer of the mask that overlaps the circle.
+        public static Collider2D OverlapCircle(Vector2 point, float radius) => OverlapCircle(point, radius, DefaultRaycastLayers);
+
+        // The first live collider on a layer of the mask that overlaps the circle.
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) {
-            foreach (Collider2D c in Engine.colliders)
-                if (c.Live && !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0
-                        && c.Overlaps(new Vector3(point.x, point.y, 0), radius))
-                    return c;
-            return null;
+            Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
+            return all.Length > 0 ? all[0] : null;
         }
+
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
+            Engine.colliders.FindAll(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0
+                && c.Overlaps(new Vector3(point.x, point.y, 0), radius)).ToArray();
 
         internal static void Step() {
             var live = Engine.colliders.FindAll(c => c.Live);

@@ -77,6 +77,5 @@ namespace UnityEngine {
                 v.y + q.w * ty + q.z * tx - q.x * tz,
                 v.z + q.w * tz + q.x * ty - q.y * tx);
         }
-
     }
 }
