@@ -202,6 +202,7 @@ public class BattleTests : GameTest {
 		Place ("Coin", player.transform.position + player.transform.up * 3);
 		Place ("MobilityBooster", player.transform.position + player.transform.up * 6);
 		Assert.True (Until (() => TextOf ("CoinText") == "1", 2));
+		Assert.Contains (Engine.Objects, g => g.activeSelf && g.name == "CoinAnim(Clone)");
 		Assert.True (Until (() => TextOf ("BoosterText") == "FULL SAILS", 2));
 		Assert.Equal (4.5f, player.Movement.MaxSpeed, 3);
 		Wait (10.1f);
@@ -333,6 +334,23 @@ public class BattleTests : GameTest {
 		Assert.NotEqual (vertices, island.mesh.vertices);
 		Assert.Equal (0.33f, cloud.position.x - at.x, 2);
 		Assert.Equal (0.11f, cloud.position.y - at.y, 2);
+		CannonBallBehaviour ball = Shoot (new Vector3 (-30, -30, 0), new Vector3 (-30, -22, 0));
+		Transform shadow = Scenes.Child (ball.transform, "BallShadow");
+		while (ball.gameObject.activeSelf) {
+			Engine.Step ();
+			Assert.InRange (Vector3.Distance (shadow.position, ball.transform.position), 0.1f, 0.68f);
+		}
+	}
+
+	[Fact]
+	public void AIThatJoinsLaterIsReportedWhenItSinks () {
+		Load (1);
+		List<string> first = Ais ().Select (Commands.ShipName).ToList ();
+		ShipBuilder late = null;
+		Assert.True (Until (() => (late = Ais ().FirstOrDefault (s => !first.Contains (Commands.ShipName (s)))) != null, 95));
+		string name = Commands.ShipName (late);
+		late.HP.ApplyDamage (1000);
+		Assert.True (Until (() => Message () == name + " WAS DESTROYED", 3));
 	}
 
 	[Fact]

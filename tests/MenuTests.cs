@@ -81,6 +81,8 @@ public class MenuTests : GameTest {
 		Assert.Equal ("CHECKING FOR ACTIVE NETWORK CONNECTION...", TextOf ("StatusText"));
 		Wait (1.5f);
 		Assert.False (Shown ("Tutorial"));
+		Assert.True (Find<CircleLoader> ("Loader").animating);
+		Assert.NotEqual (0f, Find<Transform> ("LoaderWheel").eulerAngles.z);
 		Assert.Equal ("LOOKING FOR A ROOM...", TextOf ("StatusText"));
 		Wait (8);
 		Assert.Equal ("Battle", SceneManager.GetActiveScene ().name);
