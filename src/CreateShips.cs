@@ -208,8 +208,10 @@ public struct AIStruct{
 	}
 
 	public void ResetChurn() {
-		// On leaving, the AI becomes free again and churn drops back to its base value.
+		// On leaving, the AI becomes free again, lets go of its ship's instance id (the pool hands
+		// that ship to other AIs) and churn drops back to its base value.
 		CurrentState = State.Idle;
+		GameObjectInstance = 0;
 		churnValue = GetChurnValue ();
 	}
 

@@ -349,7 +349,7 @@ public class BattleTests : GameTest {
 		ShipBuilder late = null;
 		Assert.True (Until (() => (late = Ais ().FirstOrDefault (s => !first.Contains (Commands.ShipName (s)))) != null, 95));
 		string name = Commands.ShipName (late);
-		late.HP.ApplyDamage (1000);
+		late.Controller.DestroyShip ();
 		Assert.True (Until (() => Message () == name + " WAS DESTROYED", 3));
 	}
 
