@@ -96,6 +96,8 @@ public class CreateShips : MonoBehaviour {
 		for (int i = 0; i < AI.Length; i++) {
 			// Only the first AI whose stored instance id matches is handled.
 			if(AI[i].GameObjectInstance.Equals(InstanceId)) {
+				// The pool hands this ship to other AIs, so the entry lets go of its id at once.
+				AI[i].GameObjectInstance = 0;
 				RoomMessage.instance.AddMessage (AI[i].AIName + " was destroyed" );
 				StartCoroutine(DecideForPlayer(i));
 				return;
@@ -208,10 +210,8 @@ public struct AIStruct{
 	}
 
 	public void ResetChurn() {
-		// On leaving, the AI becomes free again, lets go of its ship's instance id (the pool hands
-		// that ship to other AIs) and churn drops back to its base value.
+		// On leaving, the AI becomes free again and churn drops back to its base value.
 		CurrentState = State.Idle;
-		GameObjectInstance = 0;
 		churnValue = GetChurnValue ();
 	}
 

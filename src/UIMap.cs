@@ -58,8 +58,12 @@ public class UIMap : MonoBehaviour {
 
 	private void OnDisable () {
 
+		// The marker goes back to its pool, which may hand it to another ship, so this ship lets go
+		// of it and asks for one again when it is enabled.
 		if(UIRectTr) {
 			UIRectTr.gameObject.SetActive(false);
+			UIRectTr = null;
+			meter = null;
 		}
 
 	}

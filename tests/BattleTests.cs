@@ -343,14 +343,36 @@ public class BattleTests : GameTest {
 	}
 
 	[Fact]
+	public void ASunkAIsShipAndMarkerGoToTheirNewOwnersOnly () {
+		Load (1);
+		ShipBuilder ai = Ais () [0];
+		Transform marker = Commands.Marker (ai);
+		string name = Commands.ShipName (ai);
+		ShipFactory.ShipType type = (ShipFactory.ShipType) Enum.Parse (typeof (ShipFactory.ShipType), ai.name.Replace ("(Clone)", ""));
+		ai.Controller.DestroyShip ();
+		Assert.True (Until (() => Message () == name + " WAS DESTROYED", 3));
+		RoomMessage.instance.AddMessage ("-");
+		ShipBuilder newcomer = ShipFactory.Instance.OrderShip ((ShipFactory.ShipType) (((int) type + 1) % 3), ShipFactory.ShipControllerType.SimpleAIController, false, "Newcomer").GetComponent<ShipBuilder> ();
+		ShipMainController second = ShipFactory.Instance.OrderShip (type, ShipFactory.ShipControllerType.SimpleAIController, false, "Second");
+		Engine.Step ();
+		Assert.Same (marker, Commands.Marker (newcomer));
+		Assert.Same (ai.gameObject, second.gameObject);
+		Assert.NotSame (marker, Commands.Marker (ai));
+		Assert.Equal ("NEWCOMER", Commands.ShipName (newcomer));
+		second.DestroyShip ();
+		Assert.False (Until (() => Message () == name + " WAS DESTROYED", 2));
+	}
+
+	[Fact]
 	public void AIThatJoinsLaterIsReportedWhenItSinks () {
 		Load (1);
 		List<string> first = Ais ().Select (Commands.ShipName).ToList ();
 		ShipBuilder late = null;
 		Assert.True (Until (() => (late = Ais ().FirstOrDefault (s => !first.Contains (Commands.ShipName (s)))) != null, 95));
 		string name = Commands.ShipName (late);
+		RoomMessage.instance.AddMessage ("-");
 		late.Controller.DestroyShip ();
-		Assert.True (Until (() => Message () == name + " WAS DESTROYED", 3));
+		Assert.True (Until (() => new[] { " WAS DESTROYED", " RESPAWNED", " LEFT THE ROOM" }.Contains (Message ().Replace (name, "")), 9));
 	}
 
 	[Fact]

@@ -108,7 +108,7 @@ public class RuleTests : GameTest {
 
 	[Fact]
 	public void ChurnGrowsByControllerEachSpawnResetsToBaseAndEndsRespawning () {
-		AIStruct simple = new AIStruct { AIControllerType = ShipFactory.ShipControllerType.SimpleAIController, GameObjectInstance = 7 };
+		AIStruct simple = new AIStruct { AIControllerType = ShipFactory.ShipControllerType.SimpleAIController };
 		AIStruct richie = new AIStruct { AIControllerType = ShipFactory.ShipControllerType.RichieAIController };
 		AIStruct bully = new AIStruct { AIControllerType = ShipFactory.ShipControllerType.BullyAIController };
 		Assert.True (simple.IsFree ());
@@ -121,7 +121,6 @@ public class RuleTests : GameTest {
 		simple.CalculateChurnValue ();
 		simple.ResetChurn ();
 		Assert.True (simple.IsFree ());
-		Assert.Equal (0, simple.GameObjectInstance);
 		Assert.Equal (20, Field<int> (simple, "churnValue"));
 		for (int i = 1; i < 9; i++) {
 			richie.CalculateChurnValue ();
