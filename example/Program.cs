@@ -2,7 +2,6 @@
 // typed commands, one a line. It does the engine's part (frames, touches, clicks) and no more.
 using System;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -151,7 +150,7 @@ public static class Commands {
 	/// The ship's health bar marker, which UIMap keeps to itself.
 	/// </summary>
 	public static Transform Marker (ShipBuilder ship) {
-		return (Transform) typeof (UIMap).GetField ("UIRectTr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (ship.UIMap);
+		return (Transform) Scenes.FieldOf (ship.UIMap, "UIRectTr").GetValue (ship.UIMap);
 	}
 
 	public static string ShipName (ShipBuilder ship) {

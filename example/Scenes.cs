@@ -19,17 +19,24 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// Sets a field as the scene file would, private [SerializeField] ones included.
+	/// A field of the target's type or its bases, private [SerializeField] ones included.
 	/// </summary>
-	public static T Set<T> (T target, string field, object value) {
+	public static FieldInfo FieldOf (object target, string field) {
 		for (Type t = target.GetType (); t != null; t = t.BaseType) {
 			FieldInfo info = t.GetField (field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			if (info != null) {
-				info.SetValue (target, value);
-				return target;
+				return info;
 			}
 		}
 		throw new ArgumentException (target.GetType ().Name + " has no field " + field);
+	}
+
+	/// <summary>
+	/// Sets a field as the scene file would.
+	/// </summary>
+	public static T Set<T> (T target, string field, object value) {
+		FieldOf (target, field).SetValue (target, value);
+		return target;
 	}
 
 	public static Transform Child (Transform parent, string name) {

@@ -35,18 +35,11 @@ public class BattleTests : GameTest {
 		return go;
 	}
 
-	static CannonBallBehaviour Shoot (Vector3 from, Vector3 to) {
-		CannonBallBehaviour ball = Place ("CannonPool", from).GetComponent<CannonBallBehaviour> ();
-		ball.SetShooterTag ("Player");
-		ball.FireBallTo (to);
-		return ball;
-	}
-
 	/// <summary>
 	/// A player's ball fired from ahead of the ship through its length.
 	/// </summary>
 	static void Rake (ShipBuilder ship) {
-		Shoot (ship.transform.position + ship.transform.up * 3, ship.transform.position - ship.transform.up * 3);
+		Shoot ("Player", ship.transform.position + ship.transform.up * 3, ship.transform.position - ship.transform.up * 3);
 		Wait (0.5f);
 	}
 
@@ -145,7 +138,7 @@ public class BattleTests : GameTest {
 		Assert.InRange (Vector3.Distance (slot.position, to), 7.39f, 8.61f);
 		Assert.True (Until (() => !ball.gameObject.activeSelf, 2));
 		Assert.True (ActiveAt ("Ripple(Clone)", to));
-		Shoot (new Vector3 (18, 10, 0), new Vector3 (18, 14, 0));
+		Shoot ("Player", new Vector3 (18, 10, 0), new Vector3 (18, 14, 0));
 		Wait (0.5f);
 		Assert.True (ActiveAt ("SandRipple(Clone)", new Vector3 (18, 14, 0)));
 	}
@@ -334,7 +327,7 @@ public class BattleTests : GameTest {
 		Assert.NotEqual (vertices, island.mesh.vertices);
 		Assert.Equal (0.33f, cloud.position.x - at.x, 2);
 		Assert.Equal (0.11f, cloud.position.y - at.y, 2);
-		CannonBallBehaviour ball = Shoot (new Vector3 (-30, -30, 0), new Vector3 (-30, -22, 0));
+		CannonBallBehaviour ball = Shoot ("Player", new Vector3 (-30, -30, 0), new Vector3 (-30, -22, 0));
 		Transform shadow = Scenes.Child (ball.transform, "BallShadow");
 		while (ball.gameObject.activeSelf) {
 			Engine.Step ();

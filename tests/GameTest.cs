@@ -104,12 +104,18 @@ public abstract class GameTest {
 	}
 
 	protected static T Field<T> (object target, string name) {
-		for (Type t = target.GetType (); t != null; t = t.BaseType) {
-			System.Reflection.FieldInfo info = t.GetField (name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-			if (info != null) {
-				return (T) info.GetValue (target);
-			}
-		}
-		throw new ArgumentException (name);
+		return (T) Scenes.FieldOf (target, name).GetValue (target);
+	}
+
+	/// <summary>
+	/// A ball from the cannon pool fired from one point to another with the shooter's tag, as a
+	/// cannon slot fires it.
+	/// </summary>
+	protected static CannonBallBehaviour Shoot (string shooterTag, Vector3 from, Vector3 to) {
+		CannonBallBehaviour ball = ObjectFactory.Instance.RequestObjectFromPoolCode ("CannonPool").GetComponent<CannonBallBehaviour> ();
+		ball.SetShooterTag (shooterTag);
+		ball.transform.position = from;
+		ball.FireBallTo (to);
+		return ball;
 	}
 }

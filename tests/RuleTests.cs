@@ -68,10 +68,7 @@ public class RuleTests : GameTest {
 	}
 
 	static void Shoot (string shooterTag, ShipBuilder target) {
-		CannonBallBehaviour ball = ObjectFactory.Instance.RequestObjectFromPoolCode ("CannonPool").GetComponent<CannonBallBehaviour> ();
-		ball.SetShooterTag (shooterTag);
-		ball.transform.position = target.transform.position;
-		ball.FireBallTo (target.transform.position + target.transform.up);
+		Shoot (shooterTag, target.transform.position, target.transform.position + target.transform.up);
 		Engine.Step ();
 	}
 
