@@ -67,9 +67,9 @@ public class CameraController : MonoBehaviour
         transform.position = Vector3.Lerp(transform.position,new Vector3(pos.x,pos.y,transform.position.z), Time.deltaTime * TimeToChangeCameraPos);
         
         float newSize = minOrthoSizeAlone;
-        // With nobody observed, the size eases back to minOrthoSizeAlone. Otherwise it is the
-        // player's distance to the farthest ship, clamped to ClampCameraSizes.x..y.
-        if (ObservedTransform.Count > 0){
+        // With nobody observed or no player, the size eases back to minOrthoSizeAlone. Otherwise it
+        // is the player's distance to the farthest ship, clamped to ClampCameraSizes.x..y.
+        if (ObservedTransform.Count > 0 && PlayerShip != null){
             newSize = Vector3.Distance(PlayerShip.position, MostDistanceObjectPos());
             newSize = Mathf.Clamp (newSize, ClampCameraSizes.x, ClampCameraSizes.y);
         }

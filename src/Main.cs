@@ -149,6 +149,7 @@ public class Main : MonoBehaviour {
 			gaData.Add ("ship_type", selectedShip.ToString());
 			gaData.Add ("game_index", sscManager.GetGameIndex().ToString());
 			GA.TrackEvent ("battle_click", gaData);
+			sscManager.SetUserName (uiElements.inputField.text);
 
 			// The tutorial flag is set only after the tutorial's completion callback runs, so
 			// quitting mid-tutorial shows it again.
@@ -159,7 +160,6 @@ public class Main : MonoBehaviour {
 				});
 			} else {
 				fakeLoading.BannerOpen();
-				sscManager.SetUserName (uiElements.inputField.text);
 			}
 		} else {
 			Debug.Log ("BUY");

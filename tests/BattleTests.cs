@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -261,9 +262,14 @@ public class BattleTests : GameTest {
 		Load (1);
 		SessionScoreCoin.sessionInst.AddScore (7);
 		manager.AddCoin (3);
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter ();
+		Console.SetError (errors);
 		Player ().HP.ApplyDamage (1000);
 		Assert.False (Shown ("EndGame"));
 		Wait (2);
+		Console.SetError (stderr);
+		Assert.DoesNotContain ("CameraController", errors.ToString ());
 		Assert.Equal ("7", TextOf ("EndScoreText"));
 		Assert.Equal ("3", TextOf ("EndCoinsText"));
 		Assert.Equal (7, manager.GetHighScore ());

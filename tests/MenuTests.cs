@@ -57,15 +57,22 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void J3_NameIsUpperCaseSavedAndShownOverThePlayersShip () {
-		StoreScoreCoinManager manager = Manager (0, true);
 		Load (0);
 		Find<InputField> ("NameField").text = "captain";
 		Assert.Equal ("CAPTAIN", Find<InputField> ("NameField").text);
 		Click ("ConfirmButton");
-		Assert.Equal ("CAPTAIN", manager.GetUserName ());
+		Click ("TutorialButton");
+		Click ("TutorialButton");
+		Wait (10);
+		Assert.Equal ("CAPTAIN", Saved ().userName);
+		Restart ();
+		Assert.Equal ("CAPTAIN", Find<InputField> ("NameField").text);
+		Find<InputField> ("NameField").text = "mate";
+		Click ("ConfirmButton");
+		Assert.Equal ("MATE", Globals.sscManager.GetUserName ());
 		Wait (10);
 		Assert.Equal ("Battle", SceneManager.GetActiveScene ().name);
-		Assert.Equal ("CAPTAIN", Commands.ShipName (Player ()));
+		Assert.Equal ("MATE", Commands.ShipName (Player ()));
 	}
 
 	[Fact]
