@@ -84,10 +84,9 @@ public class CameraController : MonoBehaviour
 		for (int i = 0; i < ObservedTransform.Count; i++) {
 			if(!ObservedTransform[i].gameObject.activeInHierarchy){
 				RemoveTransform (ObservedTransform [i]);
-				// Removing an entry shifts the next one into slot i. Stop if the removed entry was
-				// the last.
-				if (i >= ObservedTransform.Count)
-					break;
+				// Removing an entry shifts the next one into slot i, so that slot is looked at again.
+				i--;
+				continue;
 				}
 			if(result == null || Vector3.Distance(PlayerShip.position,result.position) < 
 			       Vector3.Distance(PlayerShip.position,ObservedTransform[i].position))
@@ -103,8 +102,8 @@ public class CameraController : MonoBehaviour
 			for (int i = 0; i < ObservedTransform.Count; i++) {
 				if (!ObservedTransform [i].gameObject || !ObservedTransform [i].gameObject.activeInHierarchy) {
 					RemoveTransform (ObservedTransform [i]);
-					if (i >= ObservedTransform.Count)
-						break;
+					i--;
+					continue;
 					}
 				media += ObservedTransform [i].position;
 			}

@@ -40,7 +40,9 @@ public class ConnectivityChecker : MonoBehaviour {
 
 		WWW www = new WWW ("http://google.com");
 		yield return www;
-		if (www.error != null) {
+		bool failed = www.error != null;
+		www.Dispose ();
+		if (failed) {
 			Debug.Log ("NO NET");
 			NoNet();
 			yield break;

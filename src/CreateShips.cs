@@ -158,7 +158,8 @@ public class CreateShips : MonoBehaviour {
     /// Backgrounding or pausing the app quits it.
     /// </summary>
     void OnApplicationPause(bool pauseStatus) {
-        Application.Quit();
+        if (pauseStatus)
+            Application.Quit();
     }
 }
 

@@ -74,6 +74,7 @@ public class FakeLoading : MonoBehaviour {
 		} else {
 			StartCoroutine(ConnectToServer());
 		}
+		www.Dispose();
 	}
 
 	IEnumerator ConnectToServer()

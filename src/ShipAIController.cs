@@ -47,10 +47,11 @@ public class ShipAIController : AbstractAIController {
     }
 
     /// <summary>
-    /// Picks the nearest entry in inserted as the target and attacks. With an empty list it goes
-    /// back to navigating.
+    /// Drops destroyed or inactive entries from inserted, then picks the nearest one left as the
+    /// target and attacks. With none left it goes back to navigating.
     /// </summary>
     protected override void ChooseTarget() {
+        inserted.RemoveAll(ship => ship == null || !ship.activeInHierarchy);
         if (inserted.Count > 0) {
             Target = inserted[0];
             CurrentAIState = AIState.Attack;

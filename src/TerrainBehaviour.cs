@@ -33,7 +33,7 @@ public class TerrainBehaviour : MonoBehaviour {
 	}
 
 	void SetVerticesPos(float lerpPos) {
-		Vector3[] tempVertices = CurrentVertices;
+		Vector3[] tempVertices = (Vector3[]) CurrentVertices.Clone();
 		for(int i=0;i<CurrentVertices.Length;i++) {
             tempVertices[i].x = Mathf.Lerp (CurrentVertices[i].x,CurrentVertices[i].x + MoveToVertices[i].x, lerpPos);
         }

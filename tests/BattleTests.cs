@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -331,6 +332,7 @@ public class BattleTests : GameTest {
 		Assert.False (smoke.activeSelf);
 		Assert.NotEqual (wave, water.GetVector ("_WaveOffset"));
 		Assert.NotEqual (vertices, island.mesh.vertices);
+		Assert.All (island.mesh.vertices.Zip (vertices), v => Assert.InRange (v.First.x - v.Second.x, -0.3f, 0.3f));
 		Assert.Equal (0.33f, cloud.position.x - at.x, 2);
 		Assert.Equal (0.11f, cloud.position.y - at.y, 2);
 		CannonBallBehaviour ball = Shoot ("Player", new Vector3 (-30, -30, 0), new Vector3 (-30, -22, 0));
@@ -377,6 +379,7 @@ public class BattleTests : GameTest {
 	[Fact]
 	public void J22_PausingTheBattleQuits () {
 		Load (1);
+		Engine.SendPause (false);
 		Assert.False (Engine.QuitRequested);
 		Engine.SendPause (true);
 		Assert.True (Engine.QuitRequested);
@@ -395,6 +398,15 @@ public class BattleTests : GameTest {
 		Wait (0.2f);
 		Assert.Equal (ais[1].gameObject, Field<GameObject> (simple, "Target"));
 		Assert.Equal (ais[0].gameObject, Field<GameObject> (richie, "Target"));
+		GameObject sunk = new GameObject ("Sunk"), gone = new GameObject ("Gone");
+		sunk.transform.position = simple.transform.position;
+		sunk.SetActive (false);
+		UnityEngine.Object.DestroyImmediate (gone);
+		foreach (GameObject[] seen in new[] { new[] { sunk, ais[0].gameObject }, new[] { ais[0].gameObject, gone, sunk } }) {
+			Scenes.FieldOf (simple, "inserted").SetValue (simple, seen.ToList ());
+			typeof (ShipAIController).GetMethod ("ChooseTarget", BindingFlags.NonPublic | BindingFlags.Instance).Invoke (simple, null);
+			Assert.Equal (ais[0].gameObject, Field<GameObject> (simple, "Target"));
+		}
 	}
 
 	[Fact]

@@ -5,7 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
-    public class WWW {
+    public class WWW : IDisposable {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task request;
 
@@ -27,6 +27,9 @@ namespace UnityEngine {
                 error = e.Message;
             }
         }
+
+        // The response is let go of once it is read, so nothing is left to free here.
+        public void Dispose() { }
 
         // The engine waits for the request in real time before resuming a coroutine that yielded it.
         internal void Wait() => request.Wait();
